@@ -1,0 +1,4 @@
+namespace SyteVia.Common.Windows.UI.Wizard
+{
+	public delegate void WizardPanelCancelEventHandler(object sender, WizardPanelCancelEventArgs e);
+}

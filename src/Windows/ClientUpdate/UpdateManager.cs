@@ -1,0 +1,503 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using SyteVia.Common.Communication;
+using SyteVia.Common.Client;
+using SyteVia.DriverDetective.ExceptionLogging;
+using Microsoft.ApplicationBlocks.Updater;
+using Microsoft.ApplicationBlocks.Updater.Configuration;
+
+namespace SyteVia.Common.Windows.ClientUpdate
+{
+	public class UpdateManager : CommBase
+	{
+		private static readonly string sCEPFileName = string.Format("{0}.dll", csActivationProcessorsFileName);
+        private static readonly string sCEPNamespace = string.Format("SyteVia.API.ClientLibrary.{0}", sCEPFileName);
+        #region Private Constants
+		const string csActivationProcessorsFileName = "SyteVia.ClientUpdater.ActivationProcessors";
+		#endregion
+
+		#region Public Methods of Entry Points
+		public static string[] GetManifestEntryPoints(Manifest m)
+		{
+            List<string> entryPoints = GetEntryPoints(m.Application.StartCommand, null);
+			if (m.Application.Any != null)
+				entryPoints = GetEntryPoints(m.Application.Any, entryPoints);
+
+			if (entryPoints != null)
+				return entryPoints.ToArray();
+
+			return null;
+		}
+
+		public static string[] GetManifestExecutables(Manifest m)
+		{
+			List<string> ret = new List<string>();
+			string[] exeExts = new string[]{".exe", ".com", ".cmd", ".bat"};
+			foreach (FileManifest fm in m.Files)
+			{
+				bool entryFound = false;
+				string curFileName;
+				FileInfo fi = new FileInfo(fm.Source);
+				string[] ees = exeExts;
+				foreach (string fe in ees)
+				{
+					if (string.Compare(fi.Extension, fe, true) == 0)
+					{
+						entryFound = true;
+						break;
+					}
+				}
+
+				if (entryFound)
+				{
+					curFileName = fi.Name;
+					ret = AddIfNeeded(curFileName, ret);
+				}
+			}
+
+			string[] entryPoints = GetManifestEntryPoints(m);
+			if (entryPoints != null && entryPoints.Length > 0)
+			{
+				foreach (string ep in entryPoints)
+					ret = AddIfNeeded(ep, ret);
+			}
+
+			return ret.ToArray();
+		}
+
+		#endregion
+
+		#region Private Methods for Entry Points
+		private static List<string> GetEntryPoints(XmlElement anyParent, List<string> results)
+		{
+			if (anyParent == null)
+				return results;
+
+            if (anyParent.HasAttribute("file"))
+			{
+				string val = anyParent.Attributes["file"].Value;
+                string[] x = val.Split(';', ',');
+                foreach (string xt in x)
+                    results = AddIfNeeded(xt, results);
+			}
+
+            if (anyParent.HasChildNodes)
+			{
+				foreach (XmlNode subNode in anyParent.ChildNodes)
+				{
+					if (subNode is XmlElement && subNode.LocalName == "entryPoint")
+						results = GetEntryPoints((XmlElement)subNode, results);
+					else if (subNode is XmlElement && subNode.LocalName.Contains("entryPoint"))
+						results = GetEntryPoints((XmlElement)subNode, results);
+				}
+			}
+
+			return results;
+		}
+
+		private static List<string> AddIfNeeded(string s, List<string> results)
+		{
+			if (!string.IsNullOrEmpty(s))
+			{
+                if (results == null)
+                    results = new List<string>();
+
+                if (results.Contains(s))
+                    return results;
+
+                results.Add(s);
+			}
+
+			return results;
+		}
+		#endregion
+
+		#region Constructors
+		public UpdateManager(ClientStaticConfigBase config, ClientRetryManager retryManager) : this(config) 
+		{
+			retryMgr_ = retryManager; 
+			if (retryMgr_ != null) Retry += CommBase_Retry;
+		}
+		public UpdateManager(ClientStaticConfigBase config) 
+		{
+			_config = config;
+			if (_config != null)
+				_config.SetThreadCulture();
+		}
+
+		#endregion
+
+		#region C/D
+		object syncObj = new object();
+
+		protected override void Dispose(bool disposing)
+		{
+			base.Dispose(disposing);
+		}
+		#endregion
+
+		#region Public Properties
+        public ClientRetryManager RetryManager { get { return this.retryMgr_; } }
+        public bool HasRetryManager { get { return (this.RetryManager != null); } }
+        public ClientStaticConfigBase Config { get { return this._config; } }
+        public bool HasConfig { get { return (this.Config != null); } }
+		#endregion
+
+        #region Private Properties
+        private ClientRetryManager retryMgr_;
+        private ClientStaticConfigBase _config; 
+        #endregion
+
+		#region Public Event Declarations
+		public event EventHandler UpdateNotFound;
+		public event EventHandler UpdateFound;
+		public event EventHandler EngineUpdateFound; 
+		#endregion
+
+		#region Internal Raiser Methods
+		/// <summary>
+		/// An update was deemed impossible -- handled through command state
+		/// </summary>
+		private void RaiseUpdateNotFound()
+		{
+			if (ThreadForm != null)
+			{
+				if (ThreadForm.InvokeRequired)
+				{
+					try
+					{
+						ThreadForm.Invoke(new MethodInvoker(this.RaiseUpdateNotFound));
+					}
+					catch (ObjectDisposedException) { }
+					return;
+				}
+			}
+
+			if (UpdateNotFound == null)
+				return;
+
+			UpdateNotFound(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// An update was found - this update may turn out to have nothing changed though
+		/// </summary>
+		private void RaiseUpdateFound()
+		{
+			if (ThreadForm != null)
+			{
+				if (ThreadForm.InvokeRequired)
+				{
+					try
+					{
+						ThreadForm.Invoke(new MethodInvoker(this.RaiseUpdateFound));
+					}
+					catch (ObjectDisposedException) { }
+					return;
+				}
+			}
+
+			if (UpdateFound == null)
+				return;
+
+			UpdateFound(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// The update engine was found to have changed
+		/// </summary>
+		private void RaiseEngineUpdateFound()
+		{
+			if (ThreadForm != null)
+			{
+				if (ThreadForm.InvokeRequired)
+				{
+					try
+					{
+						ThreadForm.Invoke(new MethodInvoker(this.RaiseEngineUpdateFound));
+					}
+					catch (ObjectDisposedException) { }
+					return;
+				}
+			}
+
+			if (EngineUpdateFound == null)
+				return;
+
+			EngineUpdateFound(this, EventArgs.Empty);
+		}
+		#endregion
+
+		#region Public CheckForUpdate Methods
+		/// <summary>
+		/// Called on the thread to check for updates
+		/// </summary>
+		public void CheckForUpdate() 
+		{
+			string mURL;
+            string appId = ConfigurationManager.AppSettings["ManifestApplicationID"];
+            if (string.IsNullOrEmpty(appId))
+            {
+                if (HasConfig)
+                    if (!string.IsNullOrEmpty(this.Config.ManifestApplicationID))
+                        appId = this.Config.ManifestApplicationID;
+            }
+
+            mURL = ConfigurationManager.AppSettings["ManifestURL"];
+            if (string.IsNullOrEmpty(mURL))
+            {
+                if (HasConfig)
+                    if (!string.IsNullOrEmpty(this.Config.ManifestURL))
+                        mURL = this.Config.ManifestURL;
+            }
+
+			CheckForUpdate(appId, mURL);
+		}
+
+		public void CheckForUpdate(string manifestApplicationID, string manifestURL)
+		{
+			try
+			{
+				bool doUpdateCheck = true;
+				try
+				{
+					if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings["CheckForUpdate"]))
+						doUpdateCheck = SafeValue.Bool(ConfigurationManager.AppSettings["CheckForUpdate"]);
+				}
+				catch
+				{
+				}
+				if(doUpdateCheck)
+				{
+					if(!string.IsNullOrEmpty(manifestApplicationID))
+					{
+						Updater = ApplicationUpdaterManager.GetUpdater(manifestApplicationID);
+					}
+					else
+					{
+						Updater = ApplicationUpdaterManager.GetUpdater();
+					}
+
+					if(!string.IsNullOrEmpty(manifestURL))
+					{
+						Manifests = Updater.CheckForUpdates(new Uri(manifestURL));
+					}
+					else
+					{
+						Manifests = Updater.CheckForUpdates();
+					}
+					if(Manifests.Length > 0)
+					{
+						HasUpdate = true;
+
+						foreach (Manifest m in Manifests)
+						{
+							if (m.Mandatory)
+								IsMandatoryUpdate = true;
+
+							if(string.IsNullOrEmpty(Config.ProcessName))
+								continue;
+
+							if(m.ActivationProcessors == null)
+								continue;
+
+							foreach(ActivationProcessorProviderData d in m.ActivationProcessors)
+							{
+								if(d == null)
+									continue;
+
+								if(!d.TypeName.Contains("WaitForApplicationExitProcessor"))
+									continue;
+
+								if(d.AnyAttributes == null)
+									continue;
+
+								foreach(XmlAttribute x in d.AnyAttributes)
+								{
+									if(x.Name != "processName")
+										continue;
+									x.Value = Config.ProcessName;
+									break;
+								}
+								break;
+							}
+						}
+
+						RaiseUpdateFound();
+
+						return;
+					}
+							
+					RaiseUpdateNotFound();
+				}
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				// Do nothing, fully expected
+				return;
+			}
+
+            catch (System.Configuration.ConfigurationErrorsException)
+            {
+                this.RaiseEngineUpdateFound();
+                return;
+            }
+
+			catch(System.Net.WebException wex)
+			{
+				if(!wex.Data.Contains("URI"))
+				{
+					try
+					{
+						ExceptionProvider.SetExceptionData(wex, "URI", new Uri(manifestURL).ToString());
+					}
+					catch {}
+				}
+
+				RetryRaiser re = new RetryRaiser(CheckForUpdate);
+				ArrayList parms = new ArrayList();
+				parms.Add(manifestApplicationID);
+				parms.Add(manifestURL);
+				RetryEventArgs reea = base.OnRetry(re, false, parms, wex);
+				if(reea != null)
+				{
+					if(reea.RetryFunctionCalled)
+					{
+						return;
+					}
+					if(reea.Handled)
+					{
+						throw;
+					}
+				}
+				ExceptionUtility.HandleException(wex, "Client");
+				return;
+			}
+			catch(Exception ex)
+			{
+				ExceptionUtility.HandleException(ex, "Client");
+			}
+		}
+
+		private delegate void RetryRaiser(string manifestApplicationID, string manifestURL);
+		/// <summary>
+		/// Conditionally call CheckForUpdate based on the retry event data
+		/// </summary>
+		private void CommBase_Retry(object s, RetryEventArgs e)
+		{
+			if (HasRetryManager)
+				((SyteVia.Common.Communication.RetryManager)this.RetryManager).AutoRetryAndShowMessage(e);
+		}
+		#endregion
+
+		#region Public PollForUpdate Method
+		/// <summary>
+		/// Check for an update, raising the events on the given form's thread
+		/// </summary>
+		public void PollForUpdate(Form form) 
+		{
+			ThreadForm = form;
+			CheckForUpdate();
+		}
+
+		public void PollForUpdate(Form form, string manifestApplicationID, string manifestUrl) 
+		{
+			ThreadForm = form;
+			CheckForUpdate(manifestApplicationID, manifestUrl);
+		}
+		#endregion
+
+		#region Public Enums
+		public enum UpdateStates
+		{
+			/// <summary>
+			/// No updates were found
+			/// </summary>
+			NoneFound = 1,
+			/// <summary>
+			/// Update was downloaded and the state was signaled successfully
+			/// </summary>
+			Success = 2,
+			/// <summary>
+			/// The update was cancelled
+			/// </summary>
+			Canceled = 3,
+			/// <summary>
+			/// There was an error
+			/// </summary>
+			Error = 4,
+		} 
+		#endregion
+
+		#region Public Properties
+		public Form ThreadForm 
+		{ 
+			get { return frm; }
+			private set { frm = value; }
+		}
+		public ApplicationUpdaterManager Updater 
+		{
+			get { return appUp; }
+			private set { appUp = value; }
+		}
+		public Manifest[] Manifests 
+		{
+			get { return m; }
+			private set { m = value; }
+		}
+		public int ManifestDownloaded
+		{
+			get { return manifestsDl; }
+			set { manifestsDl = value; }
+		}
+		public Manifest CurrentManifest 
+		{
+			get { return cm; }
+			set { cm = value; }
+		}
+		public bool HasUpdate { get { return _HasUpdate; } private set { _HasUpdate = value; } }
+
+		/// <summary>
+		/// Based both on manifest settings and specific code conditions, will a manifest be _forced_ on a client
+		/// </summary>
+		public bool IsMandatoryUpdate 
+		{ 
+			get 
+			{
+                if (mandUp) return mandUp;
+
+                if (System.Diagnostics.Debugger.IsAttached)
+                    return false;
+
+                return true;
+			}
+			private set
+			{
+				mandUp = value;
+			}
+		}
+		public UpdateStates UpdateState
+		{
+			get { return state; }
+			set { state = value; }
+		}
+		#endregion
+
+		#region Private Properties
+		private Form frm;
+		private ApplicationUpdaterManager appUp;
+        private Manifest[] m;
+		private int manifestsDl;
+		private Manifest cm;
+		private bool _HasUpdate;
+		private bool mandUp;
+		private UpdateStates state; 
+		#endregion
+	}
+}
