@@ -636,7 +636,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
             if (panel != null && panel.SupportNamedNavigation)
             {
                 bool targetInNavigableHistory = false;
-                if (_namedPanels.ContainsKey(panel.NavigateNameNextTarget))
+                if (panel.NavigateNameNextTarget != null && _namedPanels.ContainsKey(panel.NavigateNameNextTarget))
                 {
                     // Get the target
                     IWizardPanel target = _namedPanels[panel.NavigateNameNextTarget];
@@ -776,7 +776,8 @@ namespace SyteVia.Common.Windows.UI.Wizard
 
         private void Dialog_Closing(object sender, CancelEventArgs e)
         {
-            NavigateFinish(e);
+            if (!_hasLifeCycleCompleted)
+                NavigateFinish(e);
         }
 
         private void NavigatePreviousControl_Click(object sender, EventArgs e)
