@@ -1,4 +1,4 @@
-using SyteVia.Common.Graphics;
+using SyteVia.Common.Windows.UI.Drawing;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -79,6 +79,23 @@ namespace SyteVia.Common.Windows.UI.Controls
             _isShowingTooltip = false;
         }
 
+        protected override void OnPaint( PaintEventArgs e )
+        {
+            Graphics g = e.Graphics;
+            float x = IsCentered ? ( Width - GetLinkCenter( g, Text ) ) / 2 : 0;
+            SizeF textSize = g.MeasureString( Text, Font );
+            SizeF linkSize = g.MeasureString( LinkText, LinkFont );
+
+            using ( Brush brush = new SolidBrush( ForeColor ) )
+            {
+                g.DrawString( Text, Font, brush, x, 0 );
+
+                PointF link = new PointF( x + textSize.Width + OffSetX, OffSetY );
+                g.DrawString( LinkText, LinkFont, brush, link );
+                HotTrackRect = Rectangle.Ceiling( new RectangleF( link, linkSize ) );
+            }
+        }
+
         private bool IsOverLink( MouseEventArgs e)
         {
 
