@@ -5,8 +5,15 @@ using Xunit;
 
 namespace SyteVia.Common.Windows.Tests
 {
-    public class WizardTests
+    public class WizardTests : IDisposable
     {
+        // Shutdown ends in Application.Exit, which leaves a quit message for this thread's next
+        // message loop: take it off the queue so that the next test's dialogs run.
+        public void Dispose()
+        {
+            Application.DoEvents();
+        }
+
         private class RefusingPanel : WizardPanel
         {
             public bool Refuse = true;
