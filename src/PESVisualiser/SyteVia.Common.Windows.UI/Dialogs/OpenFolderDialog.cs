@@ -250,7 +250,7 @@ namespace SyteVia.Common.Windows.UI.Dialogs
             switch (uMsg)
             {
                 case 1:
-                    NativeMethods.SendWindowsMessage(hwnd, 0x466, 1, lpData.ToInt32());
+                    NativeMethods.SendWindowsMessage(hwnd, 0x466, 1, lpData);
                     break;
             }
             return 0;
