@@ -314,6 +314,7 @@ namespace SyteVia.Common.Windows.UI
                     button2.Visible = true;
                     button3.Visible = false;
                     bottomInnerPanel.Width = button1.Width;
+                    button2.Location = button1.Location;
                     AcceptButton = button2;
                     CancelButton = button2;
                     break;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using SyteVia.Common.Communication;
 using SyteVia.Common.Client;
+using SyteVia.Common.ExceptionHandling;
 using SyteVia.DriverDetective.ExceptionLogging;
 using Microsoft.ApplicationBlocks.Updater;
 using Microsoft.ApplicationBlocks.Updater.Configuration;

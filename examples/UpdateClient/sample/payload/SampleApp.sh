@@ -1,0 +1,2 @@
+#!/bin/sh
+echo "SampleApp 1.1"
