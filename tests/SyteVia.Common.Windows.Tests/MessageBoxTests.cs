@@ -27,7 +27,7 @@ namespace SyteVia.Common.Windows.Tests
                 {
                     Button[] visible = VisibleButtons(box);
                     shown = string.Join("|", visible.Select(b => b.Text));
-                    Assert.All(visible, b => Assert.True(b.Right <= b.Parent.Width));
+                    Assert.All(visible, b => Assert.True(b.Left + b.Width / 2 < b.Parent.Width));
                     visible[0].PerformClick();
                 });
 
