@@ -28,7 +28,7 @@ namespace Microsoft.ApplicationBlocks.Updater
 			ActivationProcessors = element["activation"].ChildNodes.OfType<XmlElement>().Select(t => new ActivationProcessorProviderData(t)).ToList();
 		}
 
-		public string Id { get; private set; }
+		internal string Id { get; private set; }
 
 		public bool Mandatory { get; private set; }
 
@@ -62,7 +62,7 @@ namespace Microsoft.ApplicationBlocks.Updater
 		/// <summary>
 		/// The application's folder, that activation copies the files into
 		/// </summary>
-		public string Location { get; private set; }
+		internal string Location { get; private set; }
 
 		public XmlElement StartCommand { get; private set; }
 
