@@ -335,6 +335,7 @@ namespace SyteVia.Common.Windows.UI
                     break;
             }
 
+            OnResize(this, EventArgs.Empty);
             _minWidth += bottomInnerPanel.Width;
             if (this.Width >= _minWidth) return;
             this.Width = _minWidth;

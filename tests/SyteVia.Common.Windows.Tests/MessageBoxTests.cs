@@ -20,18 +20,20 @@ namespace SyteVia.Common.Windows.Tests
         [InlineData(TalroroMessageBoxButtons.RefundProcessCancel, "Queue Refund|Process Refund|Cancel", DialogResult.OK)]
         public void EachButtonSetShowsItsButtonsAndGivesItsResult(TalroroMessageBoxButtons buttons, string texts, DialogResult first)
         {
-            string shown = null;
+            string shown = null, outside = null;
             DialogResult result = UiHelper.ShowAndClose<TalroroMessageBox>(
-                () => TalroroMessageBox.Show("Remove it?", "Title", buttons),
+                () => TalroroMessageBox.Show("The settings were saved.", "Title", buttons),
                 box =>
                 {
                     Button[] visible = VisibleButtons(box);
                     shown = string.Join("|", visible.Select(b => b.Text));
-                    Assert.All(visible, b => Assert.True(b.Left + b.Width / 2 < b.Parent.Width));
+                    Rectangle window = box.RectangleToScreen(box.ClientRectangle);
+                    outside = string.Join("|", visible.Where(b => !window.Contains(b.RectangleToScreen(b.ClientRectangle))).Select(b => b.Text));
                     visible[0].PerformClick();
                 });
 
             Assert.Equal(texts, shown);
+            Assert.Equal("", outside);
             Assert.Equal(first, result);
         }
 
