@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using SyteVia.Common.Windows.UI.Controls;
@@ -47,24 +48,34 @@ namespace SyteVia.Common.Windows.Tests
         }
 
         [Fact]
-        public void TheWindowFitsItsContent()
+        public void EachCombinationShowsEveryPartWholeAndApart()
         {
-            int withBox = 0, withoutBox = 0, shortHeight = 0, longHeight = 0;
-            UiHelper.ShowAndClose<NotifyPopUp>(() => Create("Short").ShowDialog(), form =>
-            {
-                withBox = UiHelper.All<Button>(form).Single().Top;
-                shortHeight = form.Height;
-                form.Close();
-            });
-
-            NotifyPopUp noBox = Create("Short");
-            noBox.HasDoNotShow = false;
-            UiHelper.ShowAndClose<NotifyPopUp>(() => noBox.ShowDialog(), form => { withoutBox = UiHelper.All<Button>(form).Single().Top; form.Close(); });
-            Assert.True(withoutBox < withBox);
-
-            string text = string.Join(" ", Enumerable.Repeat("a long line of text that wraps", 12));
-            UiHelper.ShowAndClose<NotifyPopUp>(() => Create(text).ShowDialog(), form => { longHeight = form.Height; form.Close(); });
-            Assert.True(longHeight > shortHeight);
+            foreach (string text in new[] { "Backup finished.", "Your product list was refreshed: 4 products were found on this computer and are ready to use." })
+                foreach (bool clickHere in new[] { true, false })
+                    foreach (bool doNotShow in new[] { true, false })
+                    {
+                        NotifyPopUp popUp = Create(text);
+                        popUp.HasClickHere = clickHere;
+                        popUp.HasDoNotShow = doNotShow;
+                        string fault = null;
+                        UiHelper.ShowAndClose<NotifyPopUp>(() => popUp.ShowDialog(), form =>
+                        {
+                            Control[] shown = form.Controls.Cast<Control>().Where(c => c.Visible && !(c is PictureBox)).ToArray();
+                            Label label = UiHelper.All<Label>(form).First(l => l.Text == text);
+                            int needed = TextRenderer.MeasureText(text, label.Font, new Size(label.Width, int.MaxValue), TextFormatFlags.WordBreak).Height;
+                            if (label.Height < needed)
+                                fault = "the text is cut";
+                            foreach (Control part in shown)
+                            {
+                                if (!form.ClientRectangle.Contains(part.Bounds))
+                                    fault = part.Name + " stands outside";
+                                if (shown.Any(other => other != part && other.Bounds.IntersectsWith(part.Bounds)))
+                                    fault = part.Name + " stands over another";
+                            }
+                            form.Close();
+                        });
+                        Assert.True(fault == null, $"{text} (link {clickHere}, box {doNotShow}): {fault}");
+                    }
         }
     }
 }

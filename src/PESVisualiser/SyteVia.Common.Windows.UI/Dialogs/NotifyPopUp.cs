@@ -131,11 +131,6 @@ namespace SyteVia.Common.Windows.UI.Dialogs
         {
             int height = 0;
 
-            if (!HasDoNotShow)
-            {
-                btnOK.Top = chkDoNotDisplay.Top - 6;
-            }
-
             height = btnOK.Height + 31;
 
             if (HasDoNotShow)
@@ -149,7 +144,7 @@ namespace SyteVia.Common.Windows.UI.Dialogs
                 {
                     var dialogTextSize = GraphicsUtility.MeasureStringSize(g, DialogText, ContentFont);
 
-                    int lines = dialogTextSize.Width / GetUseableWidth();
+                    int lines = (dialogTextSize.Width + GetUseableWidth() - 1) / GetUseableWidth();
 
                     if (lines > 1)
                     {
@@ -163,7 +158,7 @@ namespace SyteVia.Common.Windows.UI.Dialogs
                 {
                     var clickHereTextSize = GraphicsUtility.MeasureStringSize(g, ClickHereDescriptiveText + ClickHereText, ContentFont);
 
-                    int clickHereLines = clickHereTextSize.Width / GetUseableWidth();
+                    int clickHereLines = (clickHereTextSize.Width + GetUseableWidth() - 1) / GetUseableWidth();
 
                     if (clickHereLines > 1)
                     {
