@@ -2,6 +2,7 @@
 // SyteVia.Common.Windows calls, working on manifests of its own XML form (see README.md).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml;
 using Microsoft.ApplicationBlocks.Updater.Configuration;
@@ -19,7 +20,7 @@ namespace Microsoft.ApplicationBlocks.Updater
 			Mandatory = element.GetAttribute("mandatory") == "true";
 
 			XmlElement application = element["application"];
-			Application = new ApplicationManifest(application, new Uri(manifestUri, application.GetAttribute("location")));
+			Application = new ApplicationManifest(application, application.GetAttribute("location"));
 
 			XmlElement files = element["files"];
 			BaseUri = new Uri(manifestUri, files.GetAttribute("base"));
@@ -52,15 +53,16 @@ namespace Microsoft.ApplicationBlocks.Updater
 
 	public class ApplicationManifest
 	{
-		internal ApplicationManifest(XmlElement element, Uri location)
+		internal ApplicationManifest(XmlElement element, string location)
 		{
-			Location = location.LocalPath;
+			Location = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, location);
 			StartCommand = element["startCommand"];
 			Any = element.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.LocalName != "startCommand");
 		}
 
 		/// <summary>
-		/// The application's folder, that activation copies the files into
+		/// The application's folder on this machine, that activation copies the files into
+		/// (a relative location is from the updating program's folder)
 		/// </summary>
 		internal string Location { get; private set; }
 

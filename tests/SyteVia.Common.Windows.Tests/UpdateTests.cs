@@ -19,6 +19,7 @@ namespace SyteVia.Common.Windows.Tests
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "updates " + Guid.NewGuid().ToString("N"));
         private readonly string _appId = "Tests." + Guid.NewGuid().ToString("N");
+        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
 
         private class TestConfig : ClientStaticConfigBase
         {
@@ -40,9 +41,12 @@ namespace SyteVia.Common.Windows.Tests
         {
             Environment.ExitCode = 0;
             Directory.Delete(_folder, true);
+            if (Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId)))
+                Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId), true);
+            _listener.Stop();
         }
 
-        private string ManifestXml(string id, bool mandatory, string files, string baseUri = null)
+        private string ManifestXml(string id, bool mandatory, string files, string baseUri = null, string location = null)
         {
             string payload = Path.Combine(_folder, "payload", id);
             Directory.CreateDirectory(payload);
@@ -50,12 +54,12 @@ namespace SyteVia.Common.Windows.Tests
                 File.WriteAllText(Path.Combine(payload, file), id + " " + file);
             return string.Format(
                 "<manifest id='{0}' applicationId='{1}' mandatory='{2}'>" +
-                "<application location='installed/'><startCommand file='a.exe;b.exe' /><entryPoints file='b.exe,c.dll'><entryPoint file='d.exe' /></entryPoints></application>" +
+                "<application location='{5}'><startCommand file='a.exe;b.exe' /><entryPoints file='b.exe,c.dll'><entryPoint file='d.exe' /></entryPoints></application>" +
                 "<files base='{3}'>{4}</files>" +
                 "<activation><task type='Updater.WaitForApplicationExitProcessor' processName='Manifest' /><task type='Updater.FileCopyProcessor' /></activation>" +
                 "</manifest>",
                 id, _appId, mandatory ? "true" : "false", baseUri ?? "payload/" + id + "/",
-                string.Concat(files.Split(';').Select(f => "<file source='" + f + "' />")));
+                string.Concat(files.Split(';').Select(f => "<file source='" + f + "' />")), location ?? Path.Combine(_folder, "installed") + "/");
         }
 
         private string WriteManifests(params string[] manifests)
@@ -63,6 +67,33 @@ namespace SyteVia.Common.Windows.Tests
             string path = Path.Combine(_folder, "manifest.xml");
             File.WriteAllText(path, "<manifests>" + string.Concat(manifests) + "</manifests>");
             return new Uri(path).AbsoluteUri;
+        }
+
+        // Serves the test's folder on loopback, one request at a time, until the test ends
+        private string ServeFolder()
+        {
+            _listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient client = _listener.AcceptTcpClient())
+                        using (NetworkStream stream = client.GetStream())
+                        {
+                            byte[] request = new byte[4096];
+                            string path = System.Text.Encoding.ASCII.GetString(request, 0, stream.Read(request, 0, request.Length)).Split(' ')[1];
+                            byte[] body = File.ReadAllBytes(Path.Combine(_folder, path.TrimStart('/')));
+                            byte[] head = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n");
+                            stream.Write(head, 0, head.Length);
+                            stream.Write(body, 0, body.Length);
+                        }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            return "http://localhost:" + ((IPEndPoint)_listener.LocalEndpoint).Port + "/";
         }
 
         private UpdateManager CheckedManager(string url, ClientRetryManager retryManager = null)
@@ -170,7 +201,9 @@ namespace SyteVia.Common.Windows.Tests
         [Fact]
         public void UpdateDownloadDownloadsAndActivates()
         {
-            UpdateManager manager = CheckedManager(WriteManifests(ManifestXml("1", true, "app.exe;data.txt")));
+            // Read over http, a relative location is a folder beside the updating program
+            WriteManifests(ManifestXml("1", true, "app.exe;data.txt", location: _appId + "/"));
+            UpdateManager manager = CheckedManager(ServeFolder() + "manifest.xml");
             int downloaded = 0;
             manager.Updater.ActivationStarted += (s, e) => downloaded = manager.ManifestDownloaded;
 
@@ -178,8 +211,8 @@ namespace SyteVia.Common.Windows.Tests
                 dialog.ShowDialog();
 
             Assert.Equal(1, downloaded);
-            Assert.Equal("1 app.exe", Installed("app.exe"));
-            Assert.Equal("1 data.txt", Installed("data.txt"));
+            Assert.Equal("1 app.exe", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId, "app.exe")));
+            Assert.Equal("1 data.txt", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId, "data.txt")));
             Assert.Equal(UpdateManager.UpdateStates.Success, manager.UpdateState);
             Assert.Equal(2, Environment.ExitCode);
             Assert.Empty(ApplicationUpdaterManager.GetUpdater(_appId).CheckForUpdates(new Uri(WriteManifests(ManifestXml("1", true, "app.exe")))));
