@@ -19,6 +19,7 @@ namespace SyteVia.Common.Windows.Tests
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "updates " + Guid.NewGuid().ToString("N"));
         private readonly string _appId = "Tests." + Guid.NewGuid().ToString("N");
+        private readonly string _besideTests;
         private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
 
         private class TestConfig : ClientStaticConfigBase
@@ -35,14 +36,15 @@ namespace SyteVia.Common.Windows.Tests
         public UpdateTests()
         {
             Directory.CreateDirectory(_folder);
+            _besideTests = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId);
         }
 
         public void Dispose()
         {
             Environment.ExitCode = 0;
             Directory.Delete(_folder, true);
-            if (Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId)))
-                Directory.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId), true);
+            if (Directory.Exists(_besideTests))
+                Directory.Delete(_besideTests, true);
             _listener.Stop();
         }
 
@@ -211,8 +213,8 @@ namespace SyteVia.Common.Windows.Tests
                 dialog.ShowDialog();
 
             Assert.Equal(1, downloaded);
-            Assert.Equal("1 app.exe", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId, "app.exe")));
-            Assert.Equal("1 data.txt", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, _appId, "data.txt")));
+            Assert.Equal("1 app.exe", File.ReadAllText(Path.Combine(_besideTests, "app.exe")));
+            Assert.Equal("1 data.txt", File.ReadAllText(Path.Combine(_besideTests, "data.txt")));
             Assert.Equal(UpdateManager.UpdateStates.Success, manager.UpdateState);
             Assert.Equal(2, Environment.ExitCode);
             Assert.Empty(ApplicationUpdaterManager.GetUpdater(_appId).CheckForUpdates(new Uri(WriteManifests(ManifestXml("1", true, "app.exe")))));
