@@ -30,7 +30,11 @@ namespace UpdateClient
         public static int Main(string[] args)
         {
             UpdateManager manager = new UpdateManager(new SampleConfig(), new ClientRetryManager());
-            manager.UpdateFound += (s, e) => new UpdateDownload(manager).ShowDialog();
+            manager.UpdateFound += (s, e) =>
+            {
+                using (UpdateDownload download = new UpdateDownload(manager))
+                    download.ShowDialog();
+            };
             manager.UpdateNotFound += (s, e) =>
             {
                 manager.UpdateState = UpdateManager.UpdateStates.NoneFound;

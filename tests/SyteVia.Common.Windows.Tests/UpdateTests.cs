@@ -160,6 +160,12 @@ namespace SyteVia.Common.Windows.Tests
             manager.CheckForUpdate();
             Assert.Equal("engine", raised.Last());
 
+            // A manager without a configuration finds the update too
+            UpdateManager bare = new UpdateManager(null);
+            bare.UpdateFound += (s, e) => raised.Add("found without configuration");
+            bare.CheckForUpdate(_appId, url);
+            Assert.Equal("found without configuration", raised.Last());
+
             string configFile = Path.Combine(_folder, "off.config");
             File.WriteAllText(configFile, "<configuration><appSettings><add key='CheckForUpdate' value='false' /></appSettings></configuration>");
             AppDomain domain = AppDomain.CreateDomain("updates off", null,

@@ -24,7 +24,10 @@ namespace SyteVia.Common.Communication
 		public void AutoRetryAndShowMessage(RetryEventArgs e)
 		{
 			if (ShouldRetry(e.Exception))
+			{
 				e.CallRetryFunction();
+				_autoRetries = 0;
+			}
 		}
 
 		protected bool ShouldRetry(Exception exception)

@@ -85,7 +85,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 				string val = anyParent.Attributes["file"].Value;
                 string[] x = val.Split(';', ',');
                 foreach (string xt in x)
-                    results = AddIfNeeded(xt, results);
+                    results = AddIfNeeded(xt.Trim(), results);
 			}
 
             if (anyParent.HasChildNodes)
@@ -302,7 +302,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 							if (m.Mandatory)
 								IsMandatoryUpdate = true;
 
-							if(string.IsNullOrEmpty(Config.ProcessName))
+							if(!HasConfig || string.IsNullOrEmpty(Config.ProcessName))
 								continue;
 
 							if(m.ActivationProcessors == null)
@@ -335,6 +335,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 						return;
 					}
 							
+					HasUpdate = false;
 					RaiseUpdateNotFound();
 				}
 			}

@@ -541,6 +541,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
                 if (components != null)
 				{
 					components.Dispose();
+				}
 
 	                if (_workThread != null && _workThread.IsBusy)
 					{
@@ -563,7 +564,6 @@ namespace SyteVia.Common.Windows.ClientUpdate
 						{
 	                    }
 	                }
-				}
 			}
 
             base.Dispose(disposing);
