@@ -22,7 +22,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, "", msgbox.Size, msgbox.Font, msgbox.BackColor, msgbox.ForeColor, false);
             msgbox.SetButtons(TalroroMessageBoxButtons.OK);
             return msgbox.ShowDialog();
@@ -30,7 +30,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, msgbox.Size, msgbox.Font, msgbox.BackColor, msgbox.ForeColor, false);
             msgbox.SetButtons(TalroroMessageBoxButtons.OK);
             return msgbox.ShowDialog();
@@ -38,7 +38,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, TalroroMessageBoxButtons buttons)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, msgbox.Size, msgbox.Font, msgbox.BackColor, msgbox.ForeColor, false);
             msgbox.SetButtons(buttons);
             return msgbox.ShowDialog();
@@ -46,7 +46,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, TalroroMessageBoxButtons buttons, TalroroMessageBoxIcon icon)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, msgbox.Size, msgbox.Font, msgbox.BackColor, msgbox.ForeColor, false);
             msgbox.SetButtons(buttons);
             msgbox.setIcon(icon);
@@ -55,7 +55,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, TalroroMessageBoxButtons buttons, Size size)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, size, msgbox.Font, msgbox.BackColor, msgbox.ForeColor, true);
             msgbox.SetButtons(buttons);
             return msgbox.ShowDialog();
@@ -63,7 +63,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, TalroroMessageBoxButtons buttons, TalroroMessageBoxIcon icon, Size size)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, size, msgbox.Font, msgbox.BackColor, msgbox.ForeColor, true);
             msgbox.SetButtons(buttons);
             msgbox.setIcon(icon);
@@ -72,7 +72,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, TalroroMessageBoxButtons buttons, Size size, Font font)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, size, font, msgbox.BackColor, msgbox.ForeColor, true);
             msgbox.SetButtons(buttons);
             return msgbox.ShowDialog();
@@ -80,7 +80,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, TalroroMessageBoxButtons buttons, TalroroMessageBoxIcon icon, Size size, Font font)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, size, font, msgbox.BackColor, msgbox.ForeColor, true);
             msgbox.SetButtons(buttons);
             msgbox.setIcon(icon);
@@ -89,7 +89,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, Color backColor, Color foreColor)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, msgbox.Size, msgbox.Font, backColor, foreColor, false);
             msgbox.SetButtons(TalroroMessageBoxButtons.OK);
             return msgbox.ShowDialog();
@@ -97,7 +97,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, Color backColor, Color foreColor, TalroroMessageBoxButtons buttons)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, msgbox.Size, msgbox.Font, backColor, foreColor, false);
             msgbox.SetButtons(buttons);
             return msgbox.ShowDialog();
@@ -105,7 +105,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, Color backColor, Color foreColor, TalroroMessageBoxButtons buttons, TalroroMessageBoxIcon icon)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, msgbox.Size, msgbox.Font, backColor, foreColor, false);
             msgbox.SetButtons(buttons);
             msgbox.setIcon(icon);
@@ -114,7 +114,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, Color backColor, Color foreColor, TalroroMessageBoxButtons buttons, Size size, Font font)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, size, font, backColor, foreColor, true);
             msgbox.SetButtons(buttons);
             return msgbox.ShowDialog();
@@ -122,7 +122,7 @@ namespace SyteVia.Common.Windows.UI
 
         public static DialogResult Show(string text, string title, Color backColor, Color foreColor, TalroroMessageBoxButtons buttons, TalroroMessageBoxIcon icon, Size size, Font font)
         {
-            TalroroMessageBox msgbox = new TalroroMessageBox();
+            using TalroroMessageBox msgbox = new TalroroMessageBox();
             msgbox.SetUp(text, title, size, font, backColor, foreColor, true);
             msgbox.SetButtons(buttons);
             msgbox.setIcon(icon);

@@ -34,6 +34,17 @@ namespace SyteVia.Common.Windows.Tests
             panel.HeaderText = "A header text that is much too wide for the panel it heads";
             UiHelper.Paint(panel).Dispose();
             Assert.Equal(panel.HeaderText, Field<ToolTip>(panel, "_toolTip").GetToolTip(panel));
+
+            // A change while the program runs repaints the panel
+            using (Form form = new Form())
+            {
+                form.Controls.Add(panel);
+                form.Show();
+                int invalidated = 0;
+                panel.Invalidated += (s, e) => invalidated++;
+                panel.HeaderText = "Changed";
+                Assert.Equal(1, invalidated);
+            }
         }
 
         [Fact]
@@ -154,6 +165,10 @@ namespace SyteVia.Common.Windows.Tests
                     Assert.True(UiHelper.Has(bitmap, Color.White, new Rectangle(0, 0, 40, 30)));
                     Assert.False(UiHelper.Has(bitmap, Color.White, new Rectangle(44, 0, 36, 30)));
                 }
+
+                // Bounds narrower than the caption at any size: the smallest font is drawn
+                button.CaptionBounds = new Rectangle(0, 0, 1, 30);
+                UiHelper.Paint(button).Dispose();
             }
         }
 

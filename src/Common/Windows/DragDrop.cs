@@ -276,13 +276,7 @@ namespace SyteVia.Common.Windows
 					// fire the drag move event if necessary
 					if (this.IsDragging && null != this.Dragging)
 					{
-						try
-						{
-							this.Dragging(sender, e);
-						}
-						catch
-						{
-						}
+						this.Dragging(sender, e);
 					}
 				}
 
@@ -297,8 +291,8 @@ namespace SyteVia.Common.Windows
 			if (this.DragBegin == null && !this.AutoDrag)
 				return;
 
-			// if no mouse down point is defined then the mouse was moved over the control without being depressed first
-			if (this.MouseDownLocation == System.Drawing.Point.Empty)
+			// if no control received the mouse down then the mouse was moved over the control without being depressed first
+			if (this._controlMouseDown == null)
 				return;
 
 			// track whether an allowed mouse button is depressed

@@ -19,6 +19,9 @@ namespace SyteVia.Common.Windows.UI.Dialogs
 
         public event EventHandler ClickHereClicked;
 
+        private Font _defaultFont;
+        private Font _linkFont;
+
         /// <summary>
         /// Get or set whether the user will see a click here link displayed or not
         /// </summary>
@@ -38,7 +41,10 @@ namespace SyteVia.Common.Windows.UI.Dialogs
                 btnOK.Font = value;
                 uxDialogText.Font = value;
                 uxClickHere.Font = value;
-                uxClickHere.LinkFont = new Font(value, FontStyle.Underline);
+                Font previousLinkFont = _linkFont;
+                uxClickHere.LinkFont = _linkFont = new Font(value, FontStyle.Underline);
+                if (previousLinkFont != null)
+                    previousLinkFont.Dispose();
                 chkDoNotDisplay.Font = value;
                 Font = value;
             }
@@ -103,7 +109,7 @@ namespace SyteVia.Common.Windows.UI.Dialogs
 
         private void InitializeDefaults()
         {
-            ContentFont = new Font("Arial", 10);
+            ContentFont = _defaultFont = new Font("Arial", 10);
         }
 
         private int GetUseableWidth()
@@ -185,6 +191,11 @@ namespace SyteVia.Common.Windows.UI.Dialogs
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                _linkFont.Dispose();
+                _defaultFont.Dispose();
+            }
         }
     }
 }

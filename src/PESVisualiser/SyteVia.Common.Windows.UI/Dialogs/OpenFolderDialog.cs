@@ -204,6 +204,7 @@ namespace SyteVia.Common.Windows.UI.Dialogs
 
                 handle = NativeMethods.SHBrowseForFolder(ref bInfo);
                 Marshal.FreeHGlobal(pszDisplayName);
+                Marshal.FreeHGlobal(bInfo.lParam);
 
                 if (handle == IntPtr.Zero)
                 {

@@ -84,7 +84,7 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 imgOk = value;
-                if (DesignMode)
+                if (DesignMode && value != null)
                 {
                     Size = value.Size;
                     Invalidate();
@@ -103,7 +103,7 @@ namespace SyteVia.Common.Windows.UI.Controls
                 imgDisabled = value;
                 if (Enabled)
                     return;
-                if (DesignMode)
+                if (DesignMode && value != null)
                 {
                     Size = value.Size;
                     Invalidate();
@@ -370,6 +370,8 @@ namespace SyteVia.Common.Windows.UI.Controls
             finally
             {
                 brushText.Dispose();
+                if (font != Font)
+                    font.Dispose();
             }
         }
 
@@ -475,6 +477,8 @@ namespace SyteVia.Common.Windows.UI.Controls
         /// <returns>The distance to be added.</returns>
         private Size GetDeltaOffset()
         {
+            if (!Enabled && CaptionOffsetDisabled != null)
+                return CaptionOffsetDisabled.Value;
             if (IsMouseDown && CaptionOffsetPressed != null)
                 return CaptionOffsetPressed.Value;
             else
@@ -498,9 +502,12 @@ namespace SyteVia.Common.Windows.UI.Controls
                 Rectangle? rectangle = CaptionBounds;
                 if (rectangle != null && rectangle.Value != Rectangle.Empty && rectangle.Value.Size != Size.Empty)
                 {
-                    while (textSize.Width > rectangle.Value.Width)
+                    while (textSize.Width > rectangle.Value.Width && font.Size > 1)
                     {
-                        font = new Font(font.FontFamily, font.Size - 1, font.Style);
+                        Font smaller = new Font(font.FontFamily, font.Size - 1, font.Style);
+                        if (font != Font)
+                            font.Dispose();
+                        font = smaller;
                         textSize = graphics.MeasureString(Text, font).ToSize();
                     }
                 }

@@ -60,7 +60,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             base.BackColor = Color.Transparent;
             base.BorderStyle = BorderStyle.None;
             this.Curvature = new CustomPanelCurvature();
-            this.Curvature.CurvatureChanged += new EventHandler(Curvature_Changed);
         }
         #endregion
 
@@ -80,8 +79,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _borderWidth = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -110,8 +107,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _borderColor = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -127,8 +122,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _borderStyle = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -150,8 +143,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _shadowThickness = Math.Abs(value);
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -170,8 +161,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _shadowVisible = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -190,8 +179,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _shadowColor = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -210,8 +197,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _shadowAlpha = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -226,9 +211,11 @@ namespace SyteVia.Common.Windows.UI.Controls
             get { return _curvature; }
             set
             {
+                if (_curvature != null)
+                    _curvature.CurvatureChanged -= new EventHandler(Curvature_Changed);
                 _curvature = value;
-                if (!this.DesignMode)
-                    return;
+                if (_curvature != null)
+                    _curvature.CurvatureChanged += new EventHandler(Curvature_Changed);
                 this.Invalidate();
             }
         }
@@ -259,8 +246,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             {
                 _image = value;
                 _imageSize = Size.Empty;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -289,8 +274,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _imageLocation = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -311,8 +294,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _imageSize = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -334,8 +315,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 base.Text = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -364,8 +343,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _textLocation = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -387,8 +364,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _backColor = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -407,8 +382,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _backColor2 = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -427,8 +400,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _gradientDirecetion = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -450,8 +421,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerVisible = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -470,8 +439,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerImage = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -500,8 +467,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerText = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -530,8 +495,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerForeColor = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -552,8 +515,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerTextMaxWidth = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -572,8 +533,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerFont = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -592,8 +551,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerPadding = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -611,8 +568,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerColor = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -630,8 +585,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerColor2 = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -650,8 +603,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerHeight = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -670,8 +621,6 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _headerGradientDirection = value;
-                if (!this.DesignMode)
-                    return;
                 this.Invalidate();
             }
         }
@@ -860,10 +809,10 @@ namespace SyteVia.Common.Windows.UI.Controls
                     b_text2 = new SolidBrush(this.HeaderForeColor);
                     try
                     {
-                        textWidth = (int)((this.Width - hWidth - 20) * (this.HeaderTextMaxWidth == 0 ? new decimal(1) : new decimal(this.HeaderTextMaxWidth) / new decimal(100)));
+                        textWidth = (int)((this.Width - hWidth - this.HeaderPadding) * (this.HeaderTextMaxWidth == 0 ? new decimal(1) : new decimal(this.HeaderTextMaxWidth) / new decimal(100)));
                         s = GraphicsUtility.CalculateClipText(e.Graphics, this.HeaderText, this.HeaderFont, textWidth, ref clip);
 
-                        e.Graphics.DrawString(s, this.HeaderFont, b_text2, hWidth + 20, top + this.HeaderHeight / 2f - this.HeaderFont.Height / 2f);
+                        e.Graphics.DrawString(s, this.HeaderFont, b_text2, hWidth + this.HeaderPadding, top + this.HeaderHeight / 2f - this.HeaderFont.Height / 2f);
                     }
                     finally
                     {
@@ -877,9 +826,9 @@ namespace SyteVia.Common.Windows.UI.Controls
                         if (_toolTip == null)
                         {
                             _toolTip = new ToolTip();
-                            _toolTip.SetToolTip(this, this.HeaderText);
                             _toolTip.Active = true;
                         }
+                        _toolTip.SetToolTip(this, this.HeaderText);
                     }
                     else if (_toolTip != null)
                     {
@@ -938,8 +887,6 @@ namespace SyteVia.Common.Windows.UI.Controls
         #region Events
         private void Curvature_Changed(object sender, EventArgs e)
         {
-            if (!this.DesignMode)
-                return;
             this.Invalidate();
         }
         #endregion

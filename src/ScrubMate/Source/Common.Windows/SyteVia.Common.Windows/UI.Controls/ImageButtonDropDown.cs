@@ -88,6 +88,7 @@ namespace SyteVia.Common.Windows.UI.Controls
         protected override void OnFontChanged( EventArgs e )
         {
             imageButton1.Font = Font;
+            base.OnFontChanged( e );
         }
 
         protected override void OnEnabledChanged( EventArgs e )
@@ -100,7 +101,7 @@ namespace SyteVia.Common.Windows.UI.Controls
         protected override void OnPaint( PaintEventArgs e )
         {
             base.OnPaint( e );
-            Pen pen = new Pen( Brushes.White );
+            using Pen pen = new Pen( Brushes.White );
             SizeF textSize = e.Graphics.MeasureString( imageButton1.Text, imageButton1.Font );
 
             float middle = ( Width / 2 ) + ( textSize.Width / 2 ) + 1 + VerticalLineXOffset;

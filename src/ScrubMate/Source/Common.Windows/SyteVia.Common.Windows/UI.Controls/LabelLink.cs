@@ -16,6 +16,7 @@ namespace SyteVia.Common.Windows.UI.Controls
         ToolTip _toolTip;
         bool _isShowingTooltip;
         Font _linkFont;
+        Font _underlinedFont;
         bool _isCentered;
         bool _showTextAsToolTip;
 
@@ -30,8 +31,7 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _linkText = value;
-                if ( DesignMode )
-                    Invalidate();
+                Invalidate();
             }
         }
 
@@ -126,8 +126,9 @@ namespace SyteVia.Common.Windows.UI.Controls
             {
                 if ( _linkFont == null )
                 {
-                    Font newFont = this.Font.Clone() as Font;
-                    return new Font( newFont.FontFamily, newFont.Size, newFont.Style | FontStyle.Underline );
+                    if ( _underlinedFont == null )
+                        _underlinedFont = new Font( Font, Font.Style | FontStyle.Underline );
+                    return _underlinedFont;
                 }
                 else
                     return _linkFont;
@@ -135,8 +136,7 @@ namespace SyteVia.Common.Windows.UI.Controls
             set
             {
                 _linkFont = value;
-                if ( DesignMode )
-                    Invalidate();
+                Invalidate();
             }
         }
 
@@ -161,6 +161,14 @@ namespace SyteVia.Common.Windows.UI.Controls
                 if ( DesignMode )
                     Invalidate();
             }
+        }
+
+        protected override void OnFontChanged( EventArgs e )
+        {
+            if ( _underlinedFont != null )
+                _underlinedFont.Dispose();
+            _underlinedFont = null;
+            base.OnFontChanged( e );
         }
 
         private Rectangle HotTrackRect
