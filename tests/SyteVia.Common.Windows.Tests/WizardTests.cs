@@ -156,6 +156,54 @@ namespace SyteVia.Common.Windows.Tests
                 Assert.Equal("Third", Shown(dialog));
                 controller.NavigateHistoryForward();
                 Assert.Equal("Third", Shown(dialog));
+
+                // A cancelled step back leaves the history where the wizard stays
+                bool refuse = true;
+                controller.NavigatingToPanel += (s, e) => e.Cancel = refuse;
+                controller.NavigateHistoryBack();
+                Assert.Equal("Third", Shown(dialog));
+                refuse = false;
+                controller.NavigateHistoryBack();
+                Assert.Equal("First", Shown(dialog));
+            }
+        }
+
+        [Fact]
+        public void APanelWithoutNamedNavigationStepsThroughTheSequence()
+        {
+            WizardTestDialog dialog;
+            using (WizardController controller = CreateWizard(out dialog, new WizardPanel("Second", null, null, false)))
+            {
+                controller.StartWizard();
+                controller.NavigateNext();
+                Assert.Equal("Second", Shown(dialog));
+                controller.NavigateNext();
+                Assert.Equal("Third", Shown(dialog));
+                controller.NavigatePrevious();
+                controller.NavigatePrevious();
+                Assert.Equal("First", Shown(dialog));
+            }
+        }
+
+        [Fact]
+        public void DisablingTheDialogOrItsPanelDisablesTheControls()
+        {
+            WizardTestDialog dialog;
+            using (WizardController controller = CreateWizard(out dialog))
+            {
+                controller.StartWizard();
+                Control panel = (Control)controller.ActivePanel;
+
+                controller.WizardDialogEnabled = false;
+                Assert.False(((Form)dialog).Enabled);
+                Assert.False(panel.Enabled);
+                controller.WizardDialogEnabled = true;
+                Assert.True(((Form)dialog).Enabled);
+                Assert.True(panel.Enabled);
+
+                controller.ActivePanel.Enabled = false;
+                Assert.False(panel.Enabled);
+                Assert.True(dialog.NavigateNextControl.Enabled);
             }
         }
 

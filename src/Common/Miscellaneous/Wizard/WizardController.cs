@@ -588,7 +588,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
             if (panel != null && panel.SupportNamedNavigation)
             {
                 bool targetInNavigableHistory = false;
-                if (_namedPanels.ContainsKey(panel.NavigateNamePreviousTarget))
+                if (panel.NavigateNamePreviousTarget != null && _namedPanels.ContainsKey(panel.NavigateNamePreviousTarget))
                 {
                     // Get the target
                     IWizardPanel target = _namedPanels[panel.NavigateNamePreviousTarget];
@@ -607,6 +607,11 @@ namespace SyteVia.Common.Windows.UI.Wizard
                     // Hard wizard class fault
                     throw new ApplicationException("Previous navigation panel not found.");
                 }
+            }
+            else if (panelIndex > 0)
+            {
+                // The previous panel in the sequence
+                panelIndex--;
             }
 
             NavigateTo(panelIndex, args);
@@ -655,6 +660,12 @@ namespace SyteVia.Common.Windows.UI.Wizard
                     return;
                 }
             }
+            else if (++panelIndex >= _panels.Count)
+            {
+                // No next panel in the sequence, finish the wizard
+                NavigateFinish();
+                return;
+            }
 
             // Navigate to the next panel in the sequence
             NavigateTo(panelIndex, args);
@@ -676,7 +687,8 @@ namespace SyteVia.Common.Windows.UI.Wizard
 
             PanelNavHistoryEntry entry = _navigationHistory[_currentNavigationIndex - 1];
             NavigateTo(entry.Panel, _panels.IndexOf(entry.Panel), entry.NavigationArgs, false);
-            _currentNavigationIndex--;
+            if (this.ActivePanel == entry.Panel)
+                _currentNavigationIndex--;
         }
 
         /// <summary>
@@ -698,7 +710,8 @@ namespace SyteVia.Common.Windows.UI.Wizard
 
             PanelNavHistoryEntry entry = _navigationHistory[_currentNavigationIndex + 1];
             NavigateTo(entry.Panel, _panels.IndexOf(entry.Panel), entry.NavigationArgs, false);
-            _currentNavigationIndex++;
+            if (this.ActivePanel == entry.Panel)
+                _currentNavigationIndex++;
         }
 
         /// <summary>
@@ -1118,6 +1131,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
             }
 
             _hasLifeCycleCompleted = true;
+            IsWizardStarted = false;
 
             // Call closed
             try

@@ -119,7 +119,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
                 // support layout when we're enabled
                 this.SuspendLayout();
                 this._Enabled = value;
-                OnEnabledChanged(new EventArgs());
+                base.Enabled = value;
                 this.ResumeLayout();
             }
         }

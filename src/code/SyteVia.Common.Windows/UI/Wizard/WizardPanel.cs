@@ -244,9 +244,9 @@ namespace SyteVia.Common.Windows.UI.Wizard
                     this.SuspendLayout();
                     // set up enable flag
                     _IsEnabled = value;
-                    // call event enablechanged to forward the request
+                    // enable the control, which forwards the request
 
-                    OnEnabledChanged(new EventArgs());
+                    base.Enabled = value;
                     this.ResumeLayout();
                 }
                 finally
