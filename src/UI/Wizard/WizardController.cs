@@ -275,7 +275,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
             }
         }
 
-        #region PreSinthesis
+        #region Setup
         /// <summary>
         /// Initializes the wizard and its panels
         /// </summary>
@@ -458,15 +458,13 @@ namespace SyteVia.Common.Windows.UI.Wizard
                 throw new ArgumentException(string.Format("Wizard Panel '{0}' does not exist", panelName));
             }
 
-            int panelOIndex;
-            IWizardPanel panel;
-            panel = _namedPanels[panelName];
-            panelOIndex = _panels.IndexOf(panel);
-            if (panelOIndex < 0) {
+            IWizardPanel panel = _namedPanels[panelName];
+            int panelIndex = _panels.IndexOf(panel);
+            if (panelIndex < 0) {
                 return;
             }
 
-            NavigateTo(panelOIndex, args);
+            NavigateTo(panelIndex, args);
         }
 
         /// <summary>
@@ -776,7 +774,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
             if (_wizardDialog.NavigateFinishControl != null)
                 _wizardDialog.NavigateFinishControl.Click += NavigateFinishControl_Click;
 
-            // Wire category 2 events
+            // Wire the dialog's own events
             dialog.Shown += Dialog_Shown;
             dialog.Closing += Dialog_Closing;
         }
