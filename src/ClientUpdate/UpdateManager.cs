@@ -43,10 +43,8 @@ namespace SyteVia.Common.Windows.ClientUpdate
 			foreach (FileManifest fm in m.Files)
 			{
 				bool entryFound = false;
-				string curFileName;
 				FileInfo fi = new FileInfo(fm.Source);
-				string[] ees = exeExts;
-				foreach (string fe in ees)
+				foreach (string fe in exeExts)
 				{
 					if (string.Compare(fi.Extension, fe, true) == 0)
 					{
@@ -57,8 +55,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 
 				if (entryFound)
 				{
-					curFileName = fi.Name;
-					ret = AddIfNeeded(curFileName, ret);
+					ret = AddIfNeeded(fi.Name, ret);
 				}
 			}
 
@@ -83,9 +80,9 @@ namespace SyteVia.Common.Windows.ClientUpdate
             if (anyParent.HasAttribute("file"))
 			{
 				string val = anyParent.Attributes["file"].Value;
-                string[] x = val.Split(';', ',');
-                foreach (string xt in x)
-                    results = AddIfNeeded(xt.Trim(), results);
+                string[] files = val.Split(';', ',');
+                foreach (string file in files)
+                    results = AddIfNeeded(file.Trim(), results);
 			}
 
             if (anyParent.HasChildNodes)
@@ -122,8 +119,8 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		#region Constructors
 		public UpdateManager(ClientStaticConfigBase config, ClientRetryManager retryManager) : this(config) 
 		{
-			retryMgr_ = retryManager; 
-			if (retryMgr_ != null) Retry += CommBase_Retry;
+			_retryManager = retryManager; 
+			if (_retryManager != null) Retry += CommBase_Retry;
 		}
 		public UpdateManager(ClientStaticConfigBase config) 
 		{
@@ -144,14 +141,14 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		#endregion
 
 		#region Public Properties
-        public ClientRetryManager RetryManager { get { return this.retryMgr_; } }
+        public ClientRetryManager RetryManager { get { return this._retryManager; } }
         public bool HasRetryManager { get { return (this.RetryManager != null); } }
         public ClientStaticConfigBase Config { get { return this._config; } }
         public bool HasConfig { get { return (this.Config != null); } }
 		#endregion
 
         #region Private Properties
-        private ClientRetryManager retryMgr_;
+        private ClientRetryManager _retryManager;
         private ClientStaticConfigBase _config; 
         #endregion
 
@@ -241,7 +238,6 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		/// </summary>
 		public void CheckForUpdate() 
 		{
-			string mURL;
             string appId = ConfigurationManager.AppSettings["ManifestApplicationID"];
             if (string.IsNullOrEmpty(appId))
             {
@@ -250,15 +246,15 @@ namespace SyteVia.Common.Windows.ClientUpdate
                         appId = this.Config.ManifestApplicationID;
             }
 
-            mURL = ConfigurationManager.AppSettings["ManifestURL"];
-            if (string.IsNullOrEmpty(mURL))
+            string manifestUrl = ConfigurationManager.AppSettings["ManifestURL"];
+            if (string.IsNullOrEmpty(manifestUrl))
             {
                 if (HasConfig)
                     if (!string.IsNullOrEmpty(this.Config.ManifestURL))
-                        mURL = this.Config.ManifestURL;
+                        manifestUrl = this.Config.ManifestURL;
             }
 
-			CheckForUpdate(appId, mURL);
+			CheckForUpdate(appId, manifestUrl);
 		}
 
 		public void CheckForUpdate(string manifestApplicationID, string manifestURL)
@@ -362,18 +358,18 @@ namespace SyteVia.Common.Windows.ClientUpdate
 					catch {}
 				}
 
-				RetryRaiser re = new RetryRaiser(CheckForUpdate);
-				ArrayList parms = new ArrayList();
-				parms.Add(manifestApplicationID);
-				parms.Add(manifestURL);
-				RetryEventArgs reea = base.OnRetry(re, false, parms, wex);
-				if(reea != null)
+				RetryRaiser retry = new RetryRaiser(CheckForUpdate);
+				ArrayList parameters = new ArrayList();
+				parameters.Add(manifestApplicationID);
+				parameters.Add(manifestURL);
+				RetryEventArgs retryArgs = base.OnRetry(retry, false, parameters, wex);
+				if(retryArgs != null)
 				{
-					if(reea.RetryFunctionCalled)
+					if(retryArgs.RetryFunctionCalled)
 					{
 						return;
 					}
-					if(reea.Handled)
+					if(retryArgs.Handled)
 					{
 						throw;
 					}
@@ -394,7 +390,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		private void CommBase_Retry(object s, RetryEventArgs e)
 		{
 			if (HasRetryManager)
-				((SyteVia.Common.Communication.RetryManager)this.RetryManager).AutoRetryAndShowMessage(e);
+				this.RetryManager.AutoRetryAndShowMessage(e);
 		}
 		#endregion
 
@@ -440,30 +436,30 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		#region Public Properties
 		public Form ThreadForm 
 		{ 
-			get { return frm; }
-			private set { frm = value; }
+			get { return _threadForm; }
+			private set { _threadForm = value; }
 		}
 		public ApplicationUpdaterManager Updater 
 		{
-			get { return appUp; }
-			private set { appUp = value; }
+			get { return _updater; }
+			private set { _updater = value; }
 		}
 		public Manifest[] Manifests 
 		{
-			get { return m; }
-			private set { m = value; }
+			get { return _manifests; }
+			private set { _manifests = value; }
 		}
 		public int ManifestDownloaded
 		{
-			get { return manifestsDl; }
-			set { manifestsDl = value; }
+			get { return _manifestDownloaded; }
+			set { _manifestDownloaded = value; }
 		}
 		public Manifest CurrentManifest 
 		{
-			get { return cm; }
-			set { cm = value; }
+			get { return _currentManifest; }
+			set { _currentManifest = value; }
 		}
-		public bool HasUpdate { get { return _HasUpdate; } private set { _HasUpdate = value; } }
+		public bool HasUpdate { get { return _hasUpdate; } private set { _hasUpdate = value; } }
 
 		/// <summary>
 		/// Based both on manifest settings and specific code conditions, will a manifest be _forced_ on a client
@@ -472,7 +468,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		{ 
 			get 
 			{
-                if (mandUp) return mandUp;
+                if (_isMandatoryUpdate) return _isMandatoryUpdate;
 
                 if (System.Diagnostics.Debugger.IsAttached)
                     return false;
@@ -481,25 +477,25 @@ namespace SyteVia.Common.Windows.ClientUpdate
 			}
 			private set
 			{
-				mandUp = value;
+				_isMandatoryUpdate = value;
 			}
 		}
 		public UpdateStates UpdateState
 		{
-			get { return state; }
-			set { state = value; }
+			get { return _updateState; }
+			set { _updateState = value; }
 		}
 		#endregion
 
 		#region Private Properties
-		private Form frm;
-		private ApplicationUpdaterManager appUp;
-        private Manifest[] m;
-		private int manifestsDl;
-		private Manifest cm;
-		private bool _HasUpdate;
-		private bool mandUp;
-		private UpdateStates state; 
+		private Form _threadForm;
+		private ApplicationUpdaterManager _updater;
+        private Manifest[] _manifests;
+		private int _manifestDownloaded;
+		private Manifest _currentManifest;
+		private bool _hasUpdate;
+		private bool _isMandatoryUpdate;
+		private UpdateStates _updateState; 
 		#endregion
 	}
 }
