@@ -24,7 +24,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		private int _fileCount = 0; //Keeps track of total files so we don't show the value on a per manifest basis
 		bool _waitingOnUser = false; //Variable to store whether the user is being prompted.  Needed to handle events that get fired when the user clicks the message box
                          //This allows us to know that we can ignore the click events and continue
-		private Manifest[] _includedManditoryManifests = null; //Store all of the manifests that are manditory
+		private Manifest[] _includedMandatoryManifests = null; //Store all of the manifests that are mandatory
 		private int _lastProgress = 0; //Last progress percentage shown
 		private readonly object _syncRoot=new object(); //synchronization object
 		#region controls
@@ -189,7 +189,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 
 		#region Download code
 		#region Load event
-		private void StartUpdateDialog_Load(object sender, EventArgs e)
+		private void UpdateDownload_Load(object sender, EventArgs e)
 		{
 			WorkerThread.RunWorkerAsync();
 		}
@@ -271,11 +271,11 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		#endregion
 
 		#region helper functions
-		private Manifest[] IncludedManditoryManifests
+		private Manifest[] IncludedMandatoryManifests
 		{
 			get
 			{
-				if (_includedManditoryManifests == null)
+				if (_includedMandatoryManifests == null)
 				{
 					List<Manifest> list = new List<Manifest>();
 					if (UpdateManager.Manifests != null)
@@ -294,10 +294,10 @@ namespace SyteVia.Common.Windows.ClientUpdate
 
 					if (list.Count > 0)
 					{
-						_includedManditoryManifests = list.ToArray();
+						_includedMandatoryManifests = list.ToArray();
 					}
 				}
-				return _includedManditoryManifests;
+				return _includedMandatoryManifests;
 			}
 
 		}
@@ -319,9 +319,9 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		private void DownloadManifests()
         {
 			int turnOnCount = 0;
-			if (IncludedManditoryManifests != null)
+			if (IncludedMandatoryManifests != null)
 			{
-				foreach (Manifest turnOnManifest in IncludedManditoryManifests)
+				foreach (Manifest turnOnManifest in IncludedMandatoryManifests)
 				{
 					turnOnManifest.Apply = true;
 					turnOnCount += 1;
@@ -455,16 +455,11 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		#region Cancel click event
         private void btnCancel_Click(object sender, EventArgs e)
 		{
-            switch (btnCancel.Text == Resources.Cancel)
+            if (btnCancel.Text == Resources.Cancel)
             {
-                case true:
-
-                    //done, close
-                    UpdateManager.UpdateState = UpdateManager.UpdateStates.Canceled;
-					break;
-				default:
-					break;
-			}
+                //done, close
+                UpdateManager.UpdateState = UpdateManager.UpdateStates.Canceled;
+            }
             CloseDialog();
 
 		}
@@ -730,7 +725,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
 			this.ShowIcon = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Updating {0}";
-			this.Load += new System.EventHandler(this.StartUpdateDialog_Load);
+			this.Load += new System.EventHandler(this.UpdateDownload_Load);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.UpdateDownload_FormClosing);
 			this.pnlNews.ResumeLayout(false);
 			this.pnlNews.PerformLayout();
@@ -743,15 +738,15 @@ namespace SyteVia.Common.Windows.ClientUpdate
 		//Keep track of progress statistics
 		private class Progress
 		{
-			long _bytesTransfered;
+			long _bytesTransferred;
             long _bytesTotal;
-			int _filesTransfered;
+			int _filesTransferred;
 			int _filesTotal;
 
 			public long BytesTransferred
 			{
-				get{ return _bytesTransfered; }
-				set{ _bytesTransfered = value; }
+				get{ return _bytesTransferred; }
+				set{ _bytesTransferred = value; }
 			}
 
 			public long BytesTotal
@@ -768,8 +763,8 @@ namespace SyteVia.Common.Windows.ClientUpdate
 
 			public int FilesTransferred
 			{
-				get{ return _filesTransfered; }
-				set{_filesTransfered = value; }
+				get{ return _filesTransferred; }
+				set{_filesTransferred = value; }
 			}
 		}
 
