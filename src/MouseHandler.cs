@@ -43,7 +43,7 @@ namespace SyteVia.Common.Windows
 
 		public event MouseHandlerEventHandler MouseStatusChanged;
 
-		private readonly object events = new object();
+		private readonly object syncRoot = new object();
 
 		#endregion Events
 
@@ -102,7 +102,7 @@ namespace SyteVia.Common.Windows
 
 		public void MouseEnter(object sender, EventArgs e)
 		{
-			lock (events)
+			lock (syncRoot)
 			{
 				isMouseOver = true;
 				if (MouseStatusChanged != null)
@@ -112,7 +112,7 @@ namespace SyteVia.Common.Windows
 
 		public void MouseDown(object sender, MouseEventArgs e)
 		{
-			lock (events)
+			lock (syncRoot)
 			{
 				isMouseDown = true;
 				isMouseOver = true;
@@ -124,7 +124,7 @@ namespace SyteVia.Common.Windows
 
 		public void MouseUp(object sender, MouseEventArgs e)
 		{
-			lock (events)
+			lock (syncRoot)
 			{
 				isMouseDown = false;
 				mouseDownLocation = Point.Empty;
@@ -135,7 +135,7 @@ namespace SyteVia.Common.Windows
 
 		public void MouseLeave(object sender, EventArgs e)
 		{
-			lock (events)
+			lock (syncRoot)
 			{
 				isMouseOver = false;
 				if (MouseStatusChanged != null)

@@ -31,7 +31,7 @@ namespace SyteVia.Common.Windows.UI.Controls
         private Point _textLocation = Point.Empty;
         private Color _backColor = SystemColors.Window;
         private Color _backColor2 = SystemColors.Window;
-        private LinearGradientMode _gradientDirecetion = LinearGradientMode.Horizontal;
+        private LinearGradientMode _gradientDirection = LinearGradientMode.Horizontal;
         private bool _headerVisible = true;
         private Image _headerImage;
         private string _headerText = "";
@@ -395,11 +395,11 @@ namespace SyteVia.Common.Windows.UI.Controls
         {
             get
             {
-                return _gradientDirecetion;
+                return _gradientDirection;
             }
             set
             {
-                _gradientDirecetion = value;
+                _gradientDirection = value;
                 this.Invalidate();
             }
         }
@@ -809,7 +809,7 @@ namespace SyteVia.Common.Windows.UI.Controls
                     b_text2 = new SolidBrush(this.HeaderForeColor);
                     try
                     {
-                        textWidth = (int)((this.Width - hWidth - this.HeaderPadding) * (this.HeaderTextMaxWidth == 0 ? new decimal(1) : new decimal(this.HeaderTextMaxWidth) / new decimal(100)));
+                        textWidth = (int)((this.Width - hWidth - this.HeaderPadding) * (this.HeaderTextMaxWidth == 0 ? 1m : this.HeaderTextMaxWidth / 100m));
                         s = GraphicsUtility.CalculateClipText(e.Graphics, this.HeaderText, this.HeaderFont, textWidth, ref clip);
 
                         e.Graphics.DrawString(s, this.HeaderFont, b_text2, hWidth + this.HeaderPadding, top + this.HeaderHeight / 2f - this.HeaderFont.Height / 2f);

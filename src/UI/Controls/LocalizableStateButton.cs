@@ -20,7 +20,7 @@ namespace SyteVia.Common.Windows.UI.Controls
     {
         #region Private Fields
 
-        private const int MousePointerHalfWidth = 2;
+        private const int DefaultShadowOffsetWidth = 2;
 
         private Color captionColor = Color.White;
         private Color captionColorPressed = Color.White;
@@ -29,7 +29,7 @@ namespace SyteVia.Common.Windows.UI.Controls
         private Color captionColorDisabledHover = Color.Gainsboro;
         private Color captionColorDisabledPressed = Color.Gainsboro;
         private Color shadowColor = Color.FromArgb(15, 74, 132);
-        private Size? shadowOffset = new Size(MousePointerHalfWidth, 1);
+        private Size? shadowOffset = new Size(DefaultShadowOffsetWidth, 1);
         private Rectangle? captionBounds = new Rectangle(Point.Empty, Size.Empty);
 
         private Image imgOk;

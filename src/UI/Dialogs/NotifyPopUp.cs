@@ -8,14 +8,8 @@ namespace SyteVia.Common.Windows.UI.Dialogs
 {
     public partial class NotifyPopUp : Form
     {
-        public static readonly DialogResult NotifyResultDoNotShow;
-        public static readonly DialogResult NotifyResult;
-
-        static NotifyPopUp()
-        {
-            NotifyResultDoNotShow = DialogResult.OK;
-            NotifyResult = DialogResult.No;
-        }
+        public static readonly DialogResult NotifyResultDoNotShow = DialogResult.OK;
+        public static readonly DialogResult NotifyResult = DialogResult.No;
 
         public event EventHandler ClickHereClicked;
 
@@ -135,9 +129,7 @@ namespace SyteVia.Common.Windows.UI.Dialogs
 
         private void NotifyPopUp_Load(object sender, EventArgs e)
         {
-            int height = 0;
-
-            height = btnOK.Height + 31;
+            int height = btnOK.Height + 31;
 
             if (HasDoNotShow)
             {

@@ -167,7 +167,6 @@ namespace SyteVia.Common.Windows.UI.Dialogs
             var pidlRoot = IntPtr.Zero;
             var handle = IntPtr.Zero;
             StringBuilder fileAddress;
-            DialogResult result;
 
             hWndOwner = (owner == null) ? NativeMethods.GetActiveWindow() : owner.Handle;
 
@@ -208,16 +207,14 @@ namespace SyteVia.Common.Windows.UI.Dialogs
 
                 if (handle == IntPtr.Zero)
                 {
-                    result = DialogResult.Cancel;
-                    return result;
+                    return DialogResult.Cancel;
                 }
 
                 fileAddress = new StringBuilder(MAX_DIRECTORYPATH_SIZE);
 
                 if (NativeMethods.SHGetPathFromIDList(handle, fileAddress) == 0)
                 {
-                    result = DialogResult.Cancel;
-                    return result;
+                    return DialogResult.Cancel;
                 }
 
                 m_Path = fileAddress.ToString();
